@@ -1,0 +1,111 @@
+using UnityEngine;
+
+/// <summary>
+/// Projectile that steers toward the nearest "jiangshi" and expires after lifeTime seconds.
+/// </summary>
+public class Xpzidan : MonoBehaviour
+{
+    private float t;
+    /// <summary>
+    /// As in Xiangpu, minDes persists, so the projectile turns only toward enemies closer than the
+    /// best distance so far.
+    /// </summary>
+    private float minDes = float.MaxValue;
+    public float rotationSpeed = 120;
+    private Transform Target;
+    private GameObject[] enemy;
+    public float speed = 10;
+    public int Dam = 3;
+    public bool Isdaodan;
+    public GameObject daodanBoom;
+    public float MaxSpeed = 30;
+    public float Accelerated = 3;
+    public float lifeTime = 5;
+
+    private void Awake() {
+    }
+    private void Start() {
+    }
+
+    void Update()
+    {
+        t += Time.deltaTime;
+        // Destroy takes effect at the end of the frame, so the rest of this Update still runs.
+        if(t > lifeTime)
+        {
+            Destroy(gameObject);
+        }
+
+        float dt = Time.deltaTime;
+        enemy = GameObject.FindGameObjectsWithTag("jiangshi");
+        if(Isdaodan)
+        {
+            // A missile accelerates first and only starts steering once it reaches MaxSpeed. With
+            // 10→30 at 3 per second, that takes about 6.7 s, which is longer than the default
+            // lifeTime of 5.
+            if(speed < MaxSpeed)
+            speed += Time.deltaTime * Accelerated;
+            else
+            {
+                //转弯
+                foreach (var item in enemy)
+                {
+                    if(item != null)
+                    {
+                        float dis = Vector3.Distance(gameObject.transform.position, item.transform.position);
+                        if(dis < minDes)
+                        {
+                            minDes = dis;
+                            Target = item.transform;
+                            Vector3 dir = (new Vector3(item.transform.position.x, item.transform.position.y, item.transform.position.z) - transform.position).normalized;
+                            // The angle is divided by the turn rate, giving the seconds the turn
+                            // needs. Slerping by dt/angle turns about rotationSpeed degrees per
+                            // second.
+                            float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
+                            // Snaps straight onto the direction when almost aligned, avoiding
+                            // division by near zero.
+                            if(angle < 0.001f)
+                            {
+                                transform.forward = dir;
+                            }
+                            else
+                                transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
+                        }
+                    }
+                }
+            }
+        }
+        else{
+            foreach (var item in enemy)
+            {
+                if(item != null)
+                {
+                    float dis = Vector3.Distance(gameObject.transform.position, item.transform.position);
+                    if(dis < minDes)
+                    {
+                        minDes = dis;
+                        Target = item.transform;
+                        Vector3 dir = (new Vector3(item.transform.position.x, item.transform.position.y, item.transform.position.z) - transform.position).normalized;
+                        float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
+                        if(angle < 0.001f)
+                        {
+                            transform.forward = dir;
+                        }
+                        else
+                            transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
+                    }
+                }
+            }
+        }
+        transform.position += transform.forward * speed * dt;
+    }
+    private void OnCollisionEnter(Collision collision) {
+        // Only missiles explode on contact. Plain projectiles keep flying until lifeTime runs out.
+        if(Isdaodan){
+            // Euler reads the forward vector's components as angles in degrees.
+            Quaternion a = Quaternion.Euler(transform.forward);
+            Destroy(Instantiate(daodanBoom, transform.position, a), 0.5f);
+            Destroy(gameObject);
+        }
+    }
+}
