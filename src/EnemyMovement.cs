@@ -200,6 +200,8 @@ public class EnemyMovement : MonoBehaviour
                 butter.SetActive(false);
             }
         }
+        gameObject.GetComponent<Animator>().SetBool("IsAttacking", playerInRange);
+        gameObject.GetComponent<Animator>().SetBool("IsAttacked", isAttacked);
 
     }
     public void SetSpeed(float speed)
