@@ -63,9 +63,9 @@ public static class Scene
         amstl.AddComponent<LineRenderer>();
         Box(amstl, new Vector3(2, 2, 2));
 
-        foreach (Vector3 pos in enemies)
-            Enemy(pos, false);
-        Enemy(new Vector3(40, 0, 40), true);
+        for (int i = 0; i < enemies.Count; i++)
+            Enemy("jiangshi_" + i, enemies[i], false);
+        Enemy("jiangshi_red", new Vector3(40, 0, 40), true);
         Danmu(new Vector3(-40, 0, 10));
         if (mechaLevel)
             return;
@@ -225,8 +225,8 @@ public static class Scene
         ani.animator_body_down = down.GetComponent<Animator>();
         ani.zidanTrans = jijia.zidanTrans = Obj("zidanTrans", up.transform, new Vector3(0, 2, 2)).transform;
         ani.shensuoTrans = ani.dazhaoOpenVfxTrans = up.transform;
-        ani.daodanTrans_l = Obj("daodan_l", up.transform, new Vector3(-1, 2.5f, 0)).transform;
-        ani.daodanTrans_r = Obj("daodan_r", up.transform, new Vector3(1, 2.5f, 0)).transform;
+        ani.daodanTrans_l = Obj("daodan_l", up.transform, new Vector3(-1, 3, 0)).transform;
+        ani.daodanTrans_r = Obj("daodan_r", up.transform, new Vector3(1, 3, 0)).transform;
         ani.jijiaZidan = Rpg();
         ani.daodan = Xpzidan(true);
         ani.shensuo = ani.dazhaoOpenVfx = ani.fire_vfx = Vfx();
@@ -286,9 +286,9 @@ public static class Scene
         return panel;
     }
 
-    static void Enemy(Vector3 pos, bool red)
+    static void Enemy(string name, Vector3 pos, bool red)
     {
-        var enemy = Obj(red ? "jiangshi_red" : "jiangshi", null, pos, "jiangshi");
+        var enemy = Obj(name, null, pos, "jiangshi");
         var move = enemy.AddComponent<EnemyMovement>();
         move.nav = enemy.AddComponent<NavMeshAgent>();
         var animator = enemy.AddComponent<Animator>();
@@ -407,7 +407,7 @@ public static class Scene
     static GameObject Youtong()
     {
         var youtong = Bishi("youtong");
-        youtong.GetComponent<SphereCollider>().radius = 0.5f;
+        youtong.GetComponent<SphereCollider>().radius = 1;
         return youtong;
     }
 
