@@ -56,7 +56,7 @@ namespace UnityEngine.SceneManagement
         // Destroys every object and builds the scene; asked for inside a frame, it happens at the frame's end.
         public static void LoadScene(int sceneBuildIndex)
         {
-            if (Engine.InFrame)
+            if (Engine.inFrame)
             {
                 pending = sceneBuildIndex;
                 return;
