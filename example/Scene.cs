@@ -51,12 +51,13 @@ public static class Scene
         managers.jiangshi = new List<GameObject>();
         managers.jiangshiCount = enemies.Count + 1;
 
-        JijiaJiashi jijia = Mecha(player, players, holder, mechaLevel);
+        JijiaJiashi jijia = Mecha(players, holder, mechaLevel);
         UI(jijia);
         var timeManager = Obj("TimeManager", null, Vector3.zero).AddComponent<TimeManager>();
         timeManager.Camera_2 = camera2;
         player.GetComponent<PlaerManager>().timeManager = timeManager;
 
+        // The object Amustl keeps on the player is the amstl shield: zombies that touch it are knocked back.
         var amstl = Obj("amstl", null, Vector3.zero, "amstl");
         amstl.AddComponent<Amustl>().trans = player.transform;
         amstl.AddComponent<ShadowCtr>();
@@ -202,7 +203,7 @@ public static class Scene
         creator.ymPos = go.transform;
     }
 
-    static JijiaJiashi Mecha(GameObject player, Players players, WeaponHolder holder, bool active)
+    static JijiaJiashi Mecha(Players players, WeaponHolder holder, bool active)
     {
         var mecha = Obj("jijia", null, Vector3.zero);
         var jijia = mecha.AddComponent<JijiaJiashi>();
