@@ -142,10 +142,12 @@ namespace UnityEngine
         }
 
         // Calls the named method on every script of this object.
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName) => Send(methodName);
+
+        internal void Send(string methodName, params object[] args)
         {
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
-                Engine.Call(script, methodName);
+                Engine.Call(script, methodName, args);
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);

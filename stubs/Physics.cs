@@ -64,13 +64,13 @@ namespace UnityEngine
                     now.Add((a, b));
                     if (a.isTrigger || b.isTrigger)
                     {
-                        Send(a.gameObject, "OnTriggerStay", b);
-                        Send(b.gameObject, "OnTriggerStay", a);
+                        a.gameObject.Send("OnTriggerStay", b);
+                        b.gameObject.Send("OnTriggerStay", a);
                     }
                     else if (!touching.Contains((a, b)))
                     {
-                        Send(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject));
-                        Send(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
+                        a.gameObject.Send("OnCollisionEnter", new Collision(b.gameObject));
+                        b.gameObject.Send("OnCollisionEnter", new Collision(a.gameObject));
                     }
                 }
             touching = now;
@@ -80,12 +80,6 @@ namespace UnityEngine
         {
             Vector3 d = a.transform.position - b.transform.position, s = a.HalfSize + b.HalfSize;
             return Math.Abs(d.x) < s.x && Math.Abs(d.y) < s.y && Math.Abs(d.z) < s.z;
-        }
-
-        static void Send(GameObject go, string message, object arg)
-        {
-            foreach (MonoBehaviour script in go.components.OfType<MonoBehaviour>().ToList())
-                Engine.Call(script, message, arg);
         }
     }
 }
