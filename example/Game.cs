@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Game
 {
-    static Vector3 mouse = new Vector3(Camera.CentreX, Camera.CentreY, 0);
+    static Vector3 mouse;
 
     public static void Load(int scene)
     {
