@@ -27,6 +27,7 @@ public class Zidan : MonoBehaviour
     {
         t = 0;
         MyInpulse = GetComponent<CinemachineImpulseSource>();
+        boomTrans = gameObject.transform;
     }
     public void SetDesTime(float des){
         desTime = des;

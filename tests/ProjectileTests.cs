@@ -8,6 +8,7 @@ public class ProjectileTests
     public void BishiBarrelRpgFlamePeaAndEmozidanBehaveByTag()
     {
         Load(0);
+        F("Xiangpu").GetComponent<Xiangpu>().Hp = 0;
         P("Alpha2 *61");
         P("J");
         var bishi = F("bishi(Clone)").GetComponent<Cinemachine.CinemachineImpulseSource>();
@@ -22,12 +23,14 @@ public class ProjectileTests
         Assert.Equal(1, barrel.impulses);
 
         P("Alpha3 *130");
-        Enemy("jiangshi_2", Player.transform.position + new Vector3(0, 0, -10));
+        Enemy("jiangshi_2", Player.transform.position + new Vector3(0, 0, -2));
         P("J");
         var rpg = F("rpg(Clone)").GetComponent<Cinemachine.CinemachineImpulseSource>();
-        P("*70");
+        P("");
         Assert.True(rpg.gameObject == null);
         Assert.Equal(1, rpg.impulses);
+        Assert.NotEmpty(Tagged("bishiboom"));
+        P("*70");
 
         P("Alpha7 *31");
         P("J");
