@@ -11,10 +11,6 @@ public class Xiangpu : MonoBehaviour
 
     private float t;
     public int Hp = 10;
-    /// <summary>
-    /// minDes is never reset, so a new target is taken only when it is closer than any distance
-    /// seen so far. Later, farther enemies are ignored.
-    /// </summary>
     private float minDes = float.MaxValue;
 
     private bool isattack;
@@ -36,6 +32,7 @@ public class Xiangpu : MonoBehaviour
     {
         animator.SetBool(ATTACK, isattack);
         t += Time.deltaTime;
+        minDes = float.MaxValue;
         enemy = GameObject.FindGameObjectsWithTag("jiangshi");
         foreach(var item in enemy)
         {

@@ -6,10 +6,6 @@ using UnityEngine;
 public class Xpzidan : MonoBehaviour
 {
     private float t;
-    /// <summary>
-    /// As in Xiangpu, minDes persists, so the projectile turns only toward enemies closer than the
-    /// best distance so far.
-    /// </summary>
     private float minDes = float.MaxValue;
     public float rotationSpeed = 120;
     private Transform Target;
@@ -37,6 +33,7 @@ public class Xpzidan : MonoBehaviour
         }
 
         float dt = Time.deltaTime;
+        minDes = float.MaxValue;
         enemy = GameObject.FindGameObjectsWithTag("jiangshi");
         if(Isdaodan)
         {

@@ -31,8 +31,12 @@ public class GardenTests
         Vector3 toEnemy = F("jiangshi_0").transform.position - turret.transform.position;
         Assert.True(Vector3.Angle(turret.transform.forward, toEnemy) < 10);
         Assert.NotEmpty(Tagged("xpzidan"));
-        P("*240");
+        GameObject first = F("jiangshi_0");
+        while (first != null)
+            P("");
+        P("");
         Assert.NotEqual("0", UIManager.Instance.ScoreText.text);
+        Assert.True(Vector3.Angle(turret.transform.forward, F("jiangshi_red").transform.position - turret.transform.position) < 5);
 
         Put(Manager.emoZidan, turret.transform.position);
         P("");
