@@ -17,6 +17,7 @@ public static class Game
         Scene.Register();
         Engine.Exceptions = 0;
         Application.quitRequested = false;
+        Time.timeScale = 1;
         mouse = new Vector3(Camera.CentreX, Camera.CentreY, 0);
         Input.Set(new KeyCode[0], 0, mouse);
         SceneManager.LoadScene(scene);

@@ -51,11 +51,12 @@ public static class Scene
         managers.jiangshi = new List<GameObject>();
         managers.jiangshiCount = enemies.Count + 1;
 
-        JijiaJiashi jijia = Mecha(players, holder, mechaLevel);
-        UI(jijia);
+        // Made before the UI, so that UIManager's hold of the time scale comes last in the frame.
         var timeManager = Obj("TimeManager", null, Vector3.zero).AddComponent<TimeManager>();
         timeManager.Camera_2 = camera2;
         player.GetComponent<PlaerManager>().timeManager = timeManager;
+        JijiaJiashi jijia = Mecha(players, holder, mechaLevel);
+        UI(jijia);
 
         // The object Amustl keeps on the player is the amstl shield: zombies that touch it are knocked back.
         var amstl = Obj("amstl", null, Vector3.zero, "amstl");

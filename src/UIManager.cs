@@ -91,12 +91,9 @@ public class UIManager : MonoBehaviour
             }
                 
         }
-        // Runs after the win and defeat checks and overwrites their timeScale = 0 whenever the
-        // game is not paused. It also overrides TimeManager's slowdown on every frame.
+        // Holds time at 0 while paused; TimeManager brings it back after a resume.
         if(pause)
             Time.timeScale = 0;
-        else 
-            Time.timeScale = 1;
     }
     public void ReGame()
     {

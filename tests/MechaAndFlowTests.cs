@@ -60,20 +60,24 @@ public class MechaAndFlowTests
     public void ScoreVictoryDefeatPauseReloadAndQuit()
     {
         Load(1);
+        P("Escape");
+        Assert.True(UIManager.Instance.Pause.activeSelf);
+        P("W *60");
+        Assert.Equal((Vector3.zero, 0f), (Player.transform.position, Time.timeScale));
+        P("Escape");
+        Assert.False(UIManager.Instance.Pause.activeSelf);
+        P("*48");
+        Assert.Equal(1f, Time.timeScale);
+
         TemEnemy.Instance.Score = 2030;
         P("");
         Assert.Equal("2024", UIManager.Instance.ScoreText.text);
         Assert.True(UIManager.Instance.Victory.activeSelf);
+        P("*60");
+        Assert.Equal(0f, Time.timeScale);
         F("jijia").GetComponent<JijiaJiashi>().health = 0;
         P("");
         Assert.True(UIManager.Instance.Defeat.activeSelf);
-        P("Escape");
-        Assert.True(UIManager.Instance.Pause.activeSelf);
-        Assert.True(Time.timeScale < 0.05f);
-        P("");
-        P("Escape");
-        Assert.False(UIManager.Instance.Pause.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
 
         P("click ReGame");
         Assert.True(F("jijia") == null && F("Sun") != null);
@@ -95,9 +99,9 @@ public class MechaAndFlowTests
         Assert.Equal(player + new Vector3(-10, 17, 0), F("Camera_2").transform.position);
         P("");
         Assert.Null(F("Camera_2"));
-        P("L");
+        P("L *30");
         Assert.InRange(Time.timeScale, 0.004f, 0.03f);
-        P("");
+        P("*48");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(player, F("amstl").transform.position);
         Assert.Equal(Vector3.up, F("amstl").transform.forward);
