@@ -30,6 +30,9 @@ public static class Scene
         var ground = Obj("Ground", null, Vector3.zero);
         Box(ground, new Vector3(400, 0.2f, 400));
 
+        // The Yumi station runs before the player's TankJiashi, so that the tank's marker and camera hold while it is driven.
+        if (!mechaLevel)
+            Yumi(new Vector3(-6, 0, -6));
         GameObject player = Player(out Players players, out WeaponHolder holder);
         if (mechaLevel)
             holder.selectWeapon = 10;
@@ -72,16 +75,17 @@ public static class Scene
         if (mechaLevel)
             return;
 
+        // Eight rows of three suns abreast, 1200 sun for walking through them.
         for (int i = 1; i <= 8; i++)
-        {
-            var sun = Obj("Sun", null, new Vector3(0, 4, 2 * i));
-            sun.AddComponent<Sun>();
-            sun.AddComponent<Rigidbody>();
-            Box(sun, Vector3.one);
-        }
+            for (int x = -1; x <= 1; x++)
+            {
+                var sun = Obj("Sun", null, new Vector3(0.7f * x, 4, 2 * i));
+                sun.AddComponent<Sun>();
+                sun.AddComponent<Rigidbody>();
+                Box(sun, Vector3.one);
+            }
         Box(Obj("crop", null, new Vector3(-12, 0, 6), "zaowu"), Vector3.one);
         Turret(null, new Vector3(12, 0, 20), Xpzidan(false));
-        Yumi(new Vector3(-6, 0, -6));
         var tank = player.transform.Find("tank_jiashi").GetComponent<TankJiashi>();
         tank.ymTank = YmTank(prefabs, new Vector3(6, 0, -6), tank);
         YmTank(null, new Vector3(6, 0, -6), tank);
@@ -225,7 +229,7 @@ public static class Scene
         Wire(ani, "jijiaJiashi", jijia);
         ani.animator_body_up = upAnimator;
         ani.animator_body_down = down.GetComponent<Animator>();
-        ani.zidanTrans = jijia.zidanTrans = Obj("zidanTrans", up.transform, new Vector3(0, 2, 2)).transform;
+        ani.zidanTrans = jijia.zidanTrans = Obj("zidanTrans", up.transform, new Vector3(0, 1, 2)).transform;
         ani.shensuoTrans = ani.dazhaoOpenVfxTrans = up.transform;
         ani.daodanTrans_l = Obj("daodan_l", up.transform, new Vector3(-1, 3, 0)).transform;
         ani.daodanTrans_r = Obj("daodan_r", up.transform, new Vector3(1, 3, 0)).transform;
@@ -321,6 +325,7 @@ public static class Scene
         {
             animator.AddEvent("IsAttacking", 0.5f, g => g.transform.Find("attackbox").gameObject.SetActive(true));
             animator.AddEvent("IsAttacking", 1f, g => g.transform.Find("attackbox").gameObject.SetActive(false));
+            animator.AddEvent("Died", 0f, g => g.transform.Find("attackbox").gameObject.SetActive(false));
         }
         animator.AddEvent("IsAttacked", 0.3f, g => g.SendMessage("SetAttacked"));
         animator.AddEvent("Died", 1f, g => g.SendMessage("DesSelF"));
@@ -434,6 +439,12 @@ public static class Scene
         bullet.AddComponent<SphereCollider>().radius = 0.3f;
         var xpzidan = bullet.AddComponent<Xpzidan>();
         xpzidan.Isdaodan = missile;
+        if (missile)
+        {
+            // Reaches MaxSpeed, and so steers, a second after launch.
+            xpzidan.MaxSpeed = 20;
+            xpzidan.Accelerated = 10;
+        }
         xpzidan.daodanBoom = Prefab("daodanBoom", "daodanBoom");
         xpzidan.daodanBoom.AddComponent<SphereCollider>().radius = 2;
         return bullet;

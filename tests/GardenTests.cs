@@ -47,10 +47,10 @@ public class GardenTests
         Assert.True(turret == null);
 
         GameObject prefab = Slot("xiangpu_gun").zidan.GetComponent<Xiangpu>().xpzidan;
-        Vector3 enemy = F("jiangshi_1").transform.position;
-        var missile = Put(prefab, enemy - new Vector3(0, 0, 4)).GetComponent<Xpzidan>();
-        P("*5");
-        Assert.True(missile.speed > 10);
+        Vector3 enemy = Enemy("jiangshi_1", new Vector3(-30, 0, -30)).transform.position;
+        var missile = Put(prefab, enemy + new Vector3(3, 1, -10)).GetComponent<Xpzidan>();
+        P("*70");
+        Assert.True(missile.transform.forward.x < -0.1f);
         while (missile != null)
             P("");
         Assert.NotEmpty(Tagged("daodanBoom"));
@@ -94,10 +94,11 @@ public class GardenTests
     public void CobCannonFiresForFiveHundredSunAtMostOnceASecond()
     {
         Load(0);
-        P("Alpha0");
-        SunManager.Instance.SunNum = 600;
+        P("W *200");
+        Assert.Equal("1200", UIManager.Instance.SunNumText.text);
+        P("Alpha0 *61");
         P("J *70");
-        Assert.Equal("100", UIManager.Instance.SunNumText.text);
+        Assert.Equal("200", UIManager.Instance.SunNumText.text);
         Assert.NotNull(F("ymjnp(Clone)"));
         Assert.Contains("NoSuns", Logged("J *70"));
         Assert.Equal(0, Engine.Exceptions);
@@ -112,6 +113,7 @@ public class GardenTests
         Assert.True(F("YmTank") == null && F("cha") == null);
         P("@1160,540 *5");
         Assert.True(F("up").transform.forward.x > 0.9f);
+        Assert.True(F("miaozhun").GetComponent<MeshRenderer>().enabled && F("VirtualCamera_yumi").GetComponent<Cinemachine.CinemachineVirtualCamera>().enabled);
         P("Mouse0 *20");
         Assert.Equal(30f, Tagged("rpg")[0].GetComponent<Rigidbody>().velocity.magnitude, 0);
         P("W *30");

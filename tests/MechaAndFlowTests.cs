@@ -12,14 +12,17 @@ public class MechaAndFlowTests
         Animator up = F("body_up").GetComponent<Animator>();
         Put(Manager.emoZidan, jijia.transform.position);
         Enemy("jiangshi_0", new Vector3(0, 0, 6));
+        Enemy("jiangshi_red", new Vector3(0, 0, -100));
         P("*100");
         Assert.Equal(93f, jijia.health);
         Assert.Equal(0.93f, jijia.healthImage.fillAmount, 3);
-        Enemy("jiangshi_0", new Vector3(0, 0, 60));
+        EnemyMovement enemy = Enemy("jiangshi_0", new Vector3(0, 0, 12));
         P("@960,740 *5");
         Assert.True(Vector3.Angle(F("body_up").transform.forward, Vector3.forward) < 15);
         P("Mouse0 *40");
         Assert.Equal(0, jijia.paoCount);
+        Assert.True(enemy.health < 10);
+        Enemy("jiangshi_0", new Vector3(0, 0, 60));
         P("*180");
         Assert.Equal(1, jijia.paoCount);
         P("*180");

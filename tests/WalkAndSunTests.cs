@@ -32,18 +32,18 @@ public class WalkAndSunTests
         P("*30");
         GameObject first = F("Sun");
         Assert.InRange(first.transform.position.y, 0.8f, 1f);
-        Enemy("jiangshi_0", first.transform.position);
+        Enemy("jiangshi_0", first.transform.position + new Vector3(-0.5f, 0, 0));
         P("");
         Assert.True(first == null);
         Enemy("jiangshi_0", new Vector3(20, 0, 40));
         GameObject second = F("Sun");
-        Put(Manager.emoZidan, second.transform.position);
+        Put(Manager.emoZidan, second.transform.position + new Vector3(-0.2f, 0, 0));
         P("");
         Assert.True(second == null);
         Assert.Equal(0, SunManager.Instance.SunNum);
 
         GameObject third = F("Sun");
-        P("W *50");
+        P("W *20");
         Assert.Equal("50", UIManager.Instance.SunNumText.text);
         P("*10");
         Assert.True(third.transform.position.y > 5);
