@@ -12,6 +12,8 @@ namespace UnityEngine
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonSerialized] Dictionary<string, (float elapsed, int next)> playing = new Dictionary<string, (float, int)>();
         [NonSerialized] bool entered;
+        // A trigger's clip, once started, plays alone: the state the object ends in.
+        [NonSerialized] string trigger;
 
         // The host's side: the scene's clip for this parameter raises action at time after it starts.
         public void AddEvent(string parameter, float time, Action<GameObject> action)
@@ -32,11 +34,18 @@ namespace UnityEngine
                 Play(name);
         }
 
-        public void SetTrigger(string name) => Play(name);
+        public void SetTrigger(string name)
+        {
+            if (trigger != null || !clips.ContainsKey(name))
+                return;
+            playing.Clear();
+            Play(name);
+            trigger = name;
+        }
 
         void Play(string name)
         {
-            if (clips.ContainsKey(name) && !playing.ContainsKey(name))
+            if (trigger == null && clips.ContainsKey(name) && !playing.ContainsKey(name))
                 playing[name] = (0f, 0);
         }
 

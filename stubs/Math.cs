@@ -49,9 +49,13 @@ namespace UnityEngine
             float length = from.magnitude + (to.magnitude - from.magnitude) * t;
             if (angle < 1e-3f)
                 return (from + (to - from) * t).normalized * length;
+            // Between opposite directions: about the axis at right angles to from nearest to up (up
+            // itself for a level from), so that a level turn stays level.
             Vector3 axis = Cross(from, to);
             if (axis.magnitude < 1e-5f)
-                axis = Cross(from, MathF.Abs(from.y) < 0.9f * from.magnitude ? up : right);
+                axis = Cross(Cross(from, up), from);
+            if (axis.magnitude < 1e-5f)
+                axis = right;
             return Quaternion.AngleAxis(angle * t, axis) * from.normalized * length;
         }
     }

@@ -59,7 +59,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null || !Overlap(a, b))
+                    if (OneBody(a.transform, b.transform) || a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null || !Overlap(a, b))
                         continue;
                     now.Add((a, b));
                     if (a.isTrigger || b.isTrigger)
@@ -74,6 +74,16 @@ namespace UnityEngine
                     }
                 }
             touching = now;
+        }
+
+        // Colliders on one object, or on an object and one above it in its hierarchy, are one body and never touch.
+        static bool OneBody(Transform a, Transform b) => Above(a, b) || Above(b, a);
+
+        static bool Above(Transform top, Transform t)
+        {
+            while (t != null && t != top)
+                t = t.parent;
+            return t != null;
         }
 
         static bool Overlap(Collider a, Collider b)

@@ -60,8 +60,10 @@ public class CombatTests
         Assert.Equal(3, TemEnemy.Instance.jiangshiCount);
         Assert.Null(plain.GetComponent<BoxCollider>());
         Assert.True(plain != null);
+        float health = Manager.playerHealth;
         P("*60");
         Assert.True(plain == null);
+        Assert.Equal(health, Manager.playerHealth);
         Assert.Equal(0, Engine.Exceptions);
     }
 

@@ -28,8 +28,11 @@ public class MechaAndFlowTests
         P("*180");
         Assert.Equal(2, jijia.paoCount);
 
+        P("@960,544 Mouse1 *30");
+        P("");
+        Assert.Equal(0f, jijia.dianjuCore);
         Enemy("jiangshi_0", new Vector3(0, 0, 4.5f));
-        P("Mouse1 *30");
+        P("@960,740 Mouse1 *30");
         Assert.Equal(-1.6f, jijia.chainsaw_m.floats["_Speed"]);
         Assert.True(F("Fire").activeSelf);
         Assert.Equal(0.5f, jijia.dianjuCore);

@@ -15,13 +15,16 @@ public class WalkAndSunTests
         P("D *60");
         Assert.Equal(new Vector3(7, 0, 7), Player.transform.position);
         Assert.Equal(Vector3.right, Player.transform.forward);
+        P("A");
+        Vector3 facing = Player.transform.forward;
+        Assert.Equal(0f, facing.y, 3);
         players.rotateSpeed = 0;
         P("S *30");
-        Assert.Equal(new Vector3(7, 0, 3.5f), Player.transform.position);
-        Assert.Equal(Vector3.right, Player.transform.forward);
+        Assert.Equal(new Vector3(7 - 7f / 60, 0, 3.5f), Player.transform.position);
+        Assert.Equal(facing, Player.transform.forward);
         players.canMove = false;
         P("A *30");
-        Assert.Equal(new Vector3(7, 0, 3.5f), Player.transform.position);
+        Assert.Equal(new Vector3(7 - 7f / 60, 0, 3.5f), Player.transform.position);
         Assert.Equal(0, Engine.Exceptions);
     }
 
