@@ -30,7 +30,8 @@ public static class Scene
         var ground = Obj("Ground", null, Vector3.zero);
         Box(ground, new Vector3(400, 0.2f, 400));
 
-        // The Yumi station runs before the player's TankJiashi, so that the tank's marker and camera hold while it is driven.
+        // The Yumi station runs before the player's TankJiashi, so that the tank's marker and camera
+        // hold while it is driven.
         if (!mechaLevel)
             Yumi(new Vector3(-6, 0, -6));
         GameObject player = Player(out Players players, out WeaponHolder holder);

@@ -76,7 +76,8 @@ namespace UnityEngine
             touching = now;
         }
 
-        // Colliders on one object, or on an object and one above it in its hierarchy, are one body and never touch.
+        // Colliders on one object, or on an object and one above it in its hierarchy, are one body and
+        // never touch.
         static bool OneBody(Transform a, Transform b) => Above(a, b) || Above(b, a);
 
         static bool Above(Transform top, Transform t)
