@@ -349,6 +349,7 @@ public static class Scene
         var turret = Obj("Xiangpu", parent, pos, "zaowu");
         var animator = turret.AddComponent<Animator>();
         animator.AddEvent("attack", 0.5f, g => g.SendMessage("Shot"));
+        animator.AddEvent("attack", 0.6f, g => g.SendMessage("setAttack"));
         var xiangpu = turret.AddComponent<Xiangpu>();
         xiangpu.xpzidan = xpzidan;
         xiangpu.zidanPos = Obj("zidanPos", turret.transform, new Vector3(0, 1, 1.5f)).transform;

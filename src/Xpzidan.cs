@@ -54,21 +54,24 @@ public class Xpzidan : MonoBehaviour
                         {
                             minDes = dis;
                             Target = item.transform;
-                            Vector3 dir = (new Vector3(item.transform.position.x, item.transform.position.y, item.transform.position.z) - transform.position).normalized;
-                            // The angle is divided by the turn rate, giving the seconds the turn
-                            // needs. Slerping by dt/angle turns about rotationSpeed degrees per
-                            // second.
-                            float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
-                            // Snaps straight onto the direction when almost aligned, avoiding
-                            // division by near zero.
-                            if(angle < 0.001f)
-                            {
-                                transform.forward = dir;
-                            }
-                            else
-                                transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
                         }
                     }
+                }
+                if(Target != null)
+                {
+                    Vector3 dir = (new Vector3(Target.position.x, Target.position.y, Target.position.z) - transform.position).normalized;
+                    // The angle is divided by the turn rate, giving the seconds the turn
+                    // needs. Slerping by dt/angle turns about rotationSpeed degrees per
+                    // second.
+                    float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
+                    // Snaps straight onto the direction when almost aligned, avoiding
+                    // division by near zero.
+                    if(angle < 0.001f)
+                    {
+                        transform.forward = dir;
+                    }
+                    else
+                        transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
                 }
             }
         }
@@ -82,16 +85,19 @@ public class Xpzidan : MonoBehaviour
                     {
                         minDes = dis;
                         Target = item.transform;
-                        Vector3 dir = (new Vector3(item.transform.position.x, item.transform.position.y, item.transform.position.z) - transform.position).normalized;
-                        float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
-                        if(angle < 0.001f)
-                        {
-                            transform.forward = dir;
-                        }
-                        else
-                            transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
                     }
                 }
+            }
+            if(Target != null)
+            {
+                Vector3 dir = (new Vector3(Target.position.x, Target.position.y, Target.position.z) - transform.position).normalized;
+                float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
+                if(angle < 0.001f)
+                {
+                    transform.forward = dir;
+                }
+                else
+                    transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
             }
         }
         transform.position += transform.forward * speed * dt;

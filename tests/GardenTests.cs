@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -23,7 +24,7 @@ public class GardenTests
     }
 
     [Fact]
-    public void TurretShootsSteeringBulletsAndFallsAtZeroHp()
+    public void TurretShootsTheNearestEnemyStopsWithNoneLeftAndFallsAtZeroHp()
     {
         Load(0);
         P("*60");
@@ -37,6 +38,30 @@ public class GardenTests
         P("");
         Assert.NotEqual("0", UIManager.Instance.ScoreText.text);
         Assert.True(Vector3.Angle(turret.transform.forward, F("jiangshi_red").transform.position - turret.transform.position) < 5);
+        EnemyMovement red = F("jiangshi_red").GetComponent<EnemyMovement>();
+        while (red.health > 0)
+            P("");
+        Assert.Equal(10, F("jiangshi_2").GetComponent<EnemyMovement>().health);
+
+        // A missile passing jiangshi_2 turns back onto it, not toward jiangshi_1 ahead of it in the list.
+        GameObject prefab = Slot("xiangpu_gun").zidan.GetComponent<Xiangpu>().xpzidan;
+        Enemy("jiangshi_1", new Vector3(-10, 0, -30));
+        EnemyMovement passed = Enemy("jiangshi_2", new Vector3(-30, 0, -30));
+        var missile = Put(prefab, passed.transform.position + new Vector3(3, 1, -17)).GetComponent<Xpzidan>();
+        P("*70");
+        Assert.True(missile.transform.forward.x < -0.1f);
+        while (missile != null)
+            P("");
+        Assert.Equal(5, passed.health);
+
+        Enemy("jiangshi_1", turret.transform.position + new Vector3(0, 0, 10));
+        P("");
+        foreach (GameObject enemy in Tagged("jiangshi"))
+            Object.Destroy(enemy);
+        P("*80");
+        GameObject[] fired = Tagged("xpzidan");
+        P("*60");
+        Assert.Subset(new HashSet<GameObject>(fired), new HashSet<GameObject>(Tagged("xpzidan")));
 
         Put(Manager.emoZidan, turret.transform.position);
         P("");
@@ -45,15 +70,6 @@ public class GardenTests
         Put(Manager.emoZidan, turret.transform.position);
         P("*2");
         Assert.True(turret == null);
-
-        GameObject prefab = Slot("xiangpu_gun").zidan.GetComponent<Xiangpu>().xpzidan;
-        Vector3 enemy = Enemy("jiangshi_1", new Vector3(-30, 0, -30)).transform.position;
-        var missile = Put(prefab, enemy + new Vector3(3, 1, -10)).GetComponent<Xpzidan>();
-        P("*70");
-        Assert.True(missile.transform.forward.x < -0.1f);
-        while (missile != null)
-            P("");
-        Assert.NotEmpty(Tagged("daodanBoom"));
         Assert.Equal(0, Engine.Exceptions);
     }
 
