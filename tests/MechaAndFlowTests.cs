@@ -74,6 +74,8 @@ public class MechaAndFlowTests
         Assert.False(UIManager.Instance.Pause.activeSelf);
         P("*48");
         Assert.Equal(1f, Time.timeScale);
+        var jijia = F("jijia").GetComponent<JijiaJiashi>();
+        P("Mouse0 *20");
 
         TemEnemy.Instance.Score = 2030;
         P("");
@@ -81,9 +83,12 @@ public class MechaAndFlowTests
         Assert.True(UIManager.Instance.Victory.activeSelf);
         P("*60");
         Assert.Equal(0f, Time.timeScale);
-        F("jijia").GetComponent<JijiaJiashi>().health = 0;
+        jijia.health = 0;
         P("");
         Assert.True(UIManager.Instance.Defeat.activeSelf);
+        float reload = jijia.paoCD;
+        P("*60");
+        Assert.Equal((1, reload), (jijia.paoCount, jijia.paoCD));
 
         P("click ReGame");
         Assert.True(F("jijia") == null && F("Sun") != null);
