@@ -12,7 +12,10 @@ namespace UnityEngine.UI
 
     public class Image : Behaviour
     {
-        public float fillAmount = 1f;
+        float fill = 1f;
+
+        // Kept within 0 and 1, as Unity keeps it.
+        public float fillAmount { get => fill; set => fill = Math.Clamp(value, 0f, 1f); }
     }
 }
 
