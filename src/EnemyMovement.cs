@@ -67,34 +67,31 @@ public class EnemyMovement : MonoBehaviour
         rb = gameObject.GetComponent<Rigidbody>();
         IsRed();
         player = GameObject.Find("Player");
-        Target = player;
         playerManager = player.GetComponent<PlaerManager>();
         playerTrans = GameObject.Find("Player").transform;
     }
     // Update is called once per frame
     void Update()
     {
-        // The target is rechosen every frame. If there are no crops, the loop does not run and
-        // Target keeps its last value, which can be a crop that has already been destroyed.
+        // The target is rechosen every frame: the nearest crop when it is closer than the player,
+        // else the player, also when there are no crops.
         zaowu = GameObject.FindGameObjectsWithTag("zaowu");
         MinDis = float.MaxValue;
+        Target = player;
         foreach (GameObject yaoji in zaowu)
         {
             float dis = Vector3.Distance(gameObject.transform.position, yaoji.transform.position);
             if (dis < MinDis)
             {
                 MinDis = dis;
-            }
-            // This compares the running minimum, not the current crop. The last crop visited
-            // decides the result, so a crop is chosen when the nearest one found so far is closer
-            // than the player.
-            if (MinDis < Vector3.Distance(gameObject.transform.position, playerTrans.position))
-            {
-                Target = yaoji;
-            }
-            else
-            {
-                Target = player;
+                if (MinDis < Vector3.Distance(gameObject.transform.position, playerTrans.position))
+                {
+                    Target = yaoji;
+                }
+                else
+                {
+                    Target = player;
+                }
             }
         }
         if (gameObject != null)
@@ -196,6 +193,7 @@ public class EnemyMovement : MonoBehaviour
             }
             else
             {
+                jingu = false;
                 nav.isStopped = false;
                 butter.SetActive(false);
             }
@@ -320,14 +318,12 @@ public class EnemyMovement : MonoBehaviour
                 collision.gameObject.tag == "emozidan" ||
                 collision.gameObject.tag == "wandou")
             {
-                // Peas are left alive while Zidan.instance.isFlame is set. The return skips the
-                // death check below for that hit, so a lethal hit is counted on the next
-                // collision.
-                if (collision.gameObject.tag == "wandou" && Zidan.instance.isFlame == true)
+                // Peas are left alive while Zidan.instance.isFlame is set; the death check below
+                // still runs for that hit.
+                if (!(collision.gameObject.tag == "wandou" && Zidan.instance.isFlame == true))
                 {
-                    return;
+                    Destroy(collision.gameObject);
                 }
-                Destroy(collision.gameObject);
             }
 
             if (health <= 0)

@@ -64,6 +64,16 @@ public class CombatTests
         P("*60");
         Assert.True(plain == null);
         Assert.Equal(health, Manager.playerHealth);
+
+        // The nearest crop is chased, not the last one listed, and the player once none is left.
+        GameObject torchwood = Put(Slot("huojushuzhuang_gun").zidan, new Vector3(-12, 0, 20));
+        P("*60");
+        Assert.True(Vector3.Distance(nearCrop.transform.position, F("crop").transform.position) < 5);
+        UnityEngine.Object.Destroy(F("crop"));
+        UnityEngine.Object.Destroy(torchwood);
+        float away = Vector3.Distance(nearCrop.transform.position, Player.transform.position);
+        P("*60");
+        Assert.True(Vector3.Distance(nearCrop.transform.position, Player.transform.position) < away - 1);
         Assert.Equal(0, Engine.Exceptions);
     }
 

@@ -43,6 +43,12 @@ public class ProjectileTests
         P("*5");
         Assert.True(pea == null && enemy.health < health);
         Assert.NotEmpty(Tagged("bishiboom"));
+        // A lethal flame pea hit kills at once.
+        enemy = Enemy("jiangshi_0", new Vector3(30, 0, -30));
+        enemy.health = 1;
+        Put(Slot("flame_gun").zidan, enemy.transform.position + Vector3.up);
+        P("");
+        Assert.Null(enemy.GetComponent<BoxCollider>());
 
         GameObject emo = Put(Manager.emoZidan, new Vector3(30, 1, -30));
         P("*170");

@@ -141,6 +141,11 @@ public class RuleTests
         Assert.True(enemy.transform.Find("jiangshi_butter").gameObject.activeSelf);
         P("*20");
         Assert.NotEqual(pinned, enemy.transform.position);
+
+        // Once the freeze is over, the enemy stops within reach of the player again.
+        Enemy("jiangshi_0", Player.transform.position + new Vector3(4, 0, 0));
+        P("*30");
+        Assert.InRange(Vector3.Distance(enemy.transform.position, Player.transform.position), 3.9f, 4.1f);
         Assert.Equal(0, Engine.Exceptions);
     }
 }
