@@ -25,9 +25,10 @@ public class TimeManager : MonoBehaviour
             DoSlowmotion();
         }
         // Recovers linearly in unscaled time. With slowdownLength 0.8, timeScale gains 1.25 per
-        // real second, so it is back to 1 after about 0.8 s. fixedDeltaTime is not restored here.
+        // real second, so it is back to 1 after about 0.8 s. fixedDeltaTime follows it back.
         Time.timeScale += (1f/slowdownLength) * Time.unscaledDeltaTime;
         Time.timeScale = Mathf.Clamp(Time.timeScale, 0f, 1f);
+        Time.fixedDeltaTime = Time.timeScale * 0.02f;
     }
     public void DoSlowmotion()
     {

@@ -114,6 +114,7 @@ public class MechaAndFlowTests
         Assert.InRange(Time.timeScale, 0.004f, 0.03f);
         P("*48");
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0.02f, Time.fixedDeltaTime);
         Assert.Equal(player, F("amstl").transform.position);
         Assert.Equal(Vector3.up, F("amstl").transform.forward);
         P("Alpha8");
