@@ -441,12 +441,6 @@ public static class Scene
         bullet.AddComponent<SphereCollider>().radius = 0.3f;
         var xpzidan = bullet.AddComponent<Xpzidan>();
         xpzidan.Isdaodan = missile;
-        if (missile)
-        {
-            // Reaches MaxSpeed, and so steers, a second after launch.
-            xpzidan.MaxSpeed = 20;
-            xpzidan.Accelerated = 10;
-        }
         xpzidan.daodanBoom = Prefab("daodanBoom", "daodanBoom");
         xpzidan.daodanBoom.AddComponent<SphereCollider>().radius = 2;
         return bullet;

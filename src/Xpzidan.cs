@@ -14,8 +14,8 @@ public class Xpzidan : MonoBehaviour
     public int Dam = 3;
     public bool Isdaodan;
     public GameObject daodanBoom;
-    public float MaxSpeed = 30;
-    public float Accelerated = 3;
+    public float MaxSpeed = 20;
+    public float Accelerated = 10;
     public float lifeTime = 5;
 
     private void Awake() {
@@ -38,8 +38,7 @@ public class Xpzidan : MonoBehaviour
         if(Isdaodan)
         {
             // A missile accelerates first and only starts steering once it reaches MaxSpeed. With
-            // 10→30 at 3 per second, that takes about 6.7 s, which is longer than the default
-            // lifeTime of 5.
+            // 10→20 at 10 per second, that takes 1 s, well within the default lifeTime of 5.
             if(speed < MaxSpeed)
             speed += Time.deltaTime * Accelerated;
             else
@@ -105,8 +104,8 @@ public class Xpzidan : MonoBehaviour
     private void OnCollisionEnter(Collision collision) {
         // Only missiles explode on contact. Plain projectiles keep flying until lifeTime runs out.
         if(Isdaodan){
-            // Euler reads the forward vector's components as angles in degrees.
-            Quaternion a = Quaternion.Euler(transform.forward);
+            // The burst faces the way the missile flew.
+            Quaternion a = Quaternion.LookRotation(transform.forward);
             Destroy(Instantiate(daodanBoom, transform.position, a), 0.5f);
             Destroy(gameObject);
         }
