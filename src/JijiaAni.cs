@@ -93,8 +93,7 @@ public class JijiaAni : MonoBehaviour
         Vector3 daodanPos_L = new Vector3(daodanTrans_l.position.x + Random.Range(-0.2f, 0.2f), daodanTrans_l.position.y + Random.Range(-0.2f, 0.2f), daodanTrans_l.position.z);
         Instantiate(daodan, daodanPos_L, daodanTrans_l.rotation);
         Vector3 daodanPos_R = new Vector3(daodanTrans_r.position.x + Random.Range(-0.2f, 0.2f), daodanTrans_r.position.y + Random.Range(-0.2f, 0.2f), daodanTrans_r.position.z);
-        // The right missile uses the left launcher's rotation, so both fly in the same direction.
-        Instantiate(daodan, daodanPos_R, daodanTrans_l.rotation);
+        Instantiate(daodan, daodanPos_R, daodanTrans_r.rotation);
     }
     public void SetDazhaoFalse()
     {

@@ -182,7 +182,7 @@ public class WeaponHolder : MonoBehaviour
             }
         }
         // Also charges when slot 8 is reached by scrolling. Without 100 sun and without ownership,
-        // it falls through to slot 9.
+        // it falls through to slot 9, or to slot 7 when the wheel came down from 9.
         if (selectWeapon == 8)
         {
             if (SunManager.Instance.SunNum >= 100 || WdTrue)
@@ -203,7 +203,7 @@ public class WeaponHolder : MonoBehaviour
                     wdss.SetActive(true);
                 }
             }
-            else selectWeapon = 9;
+            else selectWeapon = previousSelectWeapon == 9 ? 7 : 9;
         }
         if (Input.GetKeyDown(KeyCode.Alpha0) && transform.childCount >= 10)
         {

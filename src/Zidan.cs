@@ -45,10 +45,10 @@ public class Zidan : MonoBehaviour
         {
             transform.Find("Particle_wandou").gameObject.SetActive(false);
             transform.Find("Particle_flame").gameObject.SetActive(true);
-            Material[] materials = GetComponent<MeshRenderer>().materials;
+            Material[] materials = GetComponent<MeshRenderer>().sharedMaterials;
             materials[0] = wandou_flame;
             materials[1] = miaobian_falme;
-            GetComponent<MeshRenderer>().materials = materials;
+            GetComponent<MeshRenderer>().sharedMaterials = materials;
         }
         t += Time.deltaTime;
         if(gameObject != null)

@@ -112,6 +112,9 @@ namespace UnityEngine
             get => (Material[])list.Clone();
             set => list = (Material[])value.Clone();
         }
+
+        // The same array without copies of the materials, which this stand-in never makes.
+        public Material[] sharedMaterials { get => materials; set => materials = value; }
     }
 
     public class SkinnedMeshRenderer : Renderer { }
