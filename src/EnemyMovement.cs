@@ -67,6 +67,7 @@ public class EnemyMovement : MonoBehaviour
         rb = gameObject.GetComponent<Rigidbody>();
         IsRed();
         player = GameObject.Find("Player");
+        Target = player;
         playerManager = player.GetComponent<PlaerManager>();
         playerTrans = GameObject.Find("Player").transform;
     }
