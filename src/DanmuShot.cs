@@ -57,32 +57,32 @@ public class DanmuShot : MonoBehaviour
     {
         if (num == 1)
         {
-            GameObject d1 =  Instantiate(danmu_1, transform.position, transform.rotation) as GameObject;
+            GameObject d1 = Instantiate(danmu_1, transform.position, transform.rotation);
             d1.GetComponent<Rigidbody>().velocity = d1.transform.forward * 25f; 
         }
         if (num == 2)
         {
-            GameObject d2 = Instantiate(danmu_2, transform.position, transform.rotation) as GameObject;
+            GameObject d2 = Instantiate(danmu_2, transform.position, transform.rotation);
             d2.GetComponent<Rigidbody>().velocity = d2.transform.forward * 25f;
         }
         if (num == 3)
         {
-            GameObject d3 = Instantiate(danmu_3, transform.position, transform.rotation) as GameObject;
+            GameObject d3 = Instantiate(danmu_3, transform.position, transform.rotation);
             d3.GetComponent<Rigidbody>().velocity = d3.transform.forward * 25f;
         }
         if (num == 4)
         {
-            GameObject d4 = Instantiate(danmu_4, transform.position, transform.rotation) as GameObject;
+            GameObject d4 = Instantiate(danmu_4, transform.position, transform.rotation);
             d4.GetComponent<Rigidbody>().velocity = d4.transform.forward * 25f;
         }
         if (num == 5)
         {
-            GameObject d5 = Instantiate(danmu_5, transform.position, transform.rotation) as GameObject;
+            GameObject d5 = Instantiate(danmu_5, transform.position, transform.rotation);
             d5.GetComponent<Rigidbody>().velocity = d5.transform.forward * 25f;
         }
         if (num == 6)
         {
-            GameObject d6 = Instantiate(danmu_6, transform.position, transform.rotation) as GameObject;
+            GameObject d6 = Instantiate(danmu_6, transform.position, transform.rotation);
             d6.GetComponent<Rigidbody>().velocity = d6.transform.forward * 25f;
         }
         //弹幕间隔<2，间隔+1，否则间隔加上一个数值
@@ -98,7 +98,7 @@ public class DanmuShot : MonoBehaviour
     //特殊弹幕
     private void NantongSpawn()
     {
-        GameObject nt = Instantiate(Ntdanmu, transform.position, transform.rotation) as GameObject;
+        GameObject nt = Instantiate(Ntdanmu, transform.position, transform.rotation);
         nt.GetComponent<Rigidbody>().velocity = nt.transform.forward * 25f;
         // Stops ordinary fire for good; see the check in Update.
         n = true;

@@ -68,7 +68,7 @@ public class JijiaAni : MonoBehaviour
     }
     public void ShenSuo()
     {
-        GameObject vfx_24 = Instantiate(shensuo, shensuoTrans.position, shensuoTrans.rotation) as GameObject;
+        GameObject vfx_24 = Instantiate(shensuo, shensuoTrans.position, shensuoTrans.rotation);
         vfx_24.transform.SetParent(shensuoTrans);
         Destroy(vfx_24, 0.4f);
     }
@@ -80,7 +80,7 @@ public class JijiaAni : MonoBehaviour
     public void Shot()
     {
         Destroy(Instantiate(fire_vfx, zidanTrans.position, zidanTrans.rotation), 1.0f);
-        GameObject j = Instantiate(jijiaZidan, zidanTrans.position, zidanTrans.rotation) as GameObject;
+        GameObject j = Instantiate(jijiaZidan, zidanTrans.position, zidanTrans.rotation);
         // Launch speed grows with distance to the aim point: Speed 4 at 5 units away gives 20.
         j.GetComponent<Rigidbody>().velocity = j.transform.forward * Speed * (miaozhunPos - zidanPos).magnitude;
         // Uses up one shell and restarts the reload timer at its full length.
