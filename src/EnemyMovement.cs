@@ -142,8 +142,7 @@ public class EnemyMovement : MonoBehaviour
 
             }
         }
-        Vector3 dir = new Vector3(Target.transform.position.x, Target.transform.position.y, Target.transform.position.z);
-        nav.SetDestination(dir);
+        nav.SetDestination(Target.transform.position);
 
         if (jitui == true)
         {
@@ -178,7 +177,7 @@ public class EnemyMovement : MonoBehaviour
         // was hit.
         if (jingu == false)
         {
-            jinguPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+            jinguPos = transform.position;
             butter.SetActive(false);
         }
         else
@@ -255,8 +254,7 @@ public class EnemyMovement : MonoBehaviour
                 if (collision.gameObject.tag == "bishiboom")
                 {
                     attackedTrans = collision.gameObject.transform;
-                    Vector3 carPos = new Vector3(attackedTrans.position.x- transform.position.x, 0, attackedTrans.position.z- transform.position.z);
-                    Vector3 dir = carPos.normalized;
+                    Vector3 dir = new Vector3(attackedTrans.position.x- transform.position.x, 0, attackedTrans.position.z- transform.position.z).normalized;
                     transform.forward= dir;
                     jituiSpeed = 14;
                     jitui = true;
@@ -271,8 +269,7 @@ public class EnemyMovement : MonoBehaviour
                 Destroy(Effx_amstl, 0.3f);
                 health -= 2;
                 attackedTrans = collision.gameObject.transform;
-                Vector3 carPos = new Vector3(attackedTrans.position.x - transform.position.x, 0, attackedTrans.position.z - transform.position.z);
-                Vector3 dir = carPos.normalized;
+                Vector3 dir = new Vector3(attackedTrans.position.x - transform.position.x, 0, attackedTrans.position.z - transform.position.z).normalized;
                 transform.forward = dir;
                 amstlJituiSpeed = 100;
                 amstljitui = true;

@@ -110,7 +110,7 @@ public class Gun : MonoBehaviour
                             //生成子弹
                             for (int i = 0; i < zidanCount; i++)
                             {
-                                GameObject zi = Instantiate(zidan, zidanPos.position, zidanPos.rotation);
+                                Instantiate(zidan, zidanPos.position, zidanPos.rotation);
                             }
                         }
                         else
@@ -127,7 +127,7 @@ public class Gun : MonoBehaviour
                             //生成子弹
                             for (int i = 0; i < zidanCount; i++)
                             {
-                                GameObject zi = Instantiate(zidan, zidanPos.position, zidanPos.rotation);
+                                Instantiate(zidan, zidanPos.position, zidanPos.rotation);
                             }
                         }
                         else

@@ -148,8 +148,7 @@ public class PlaerManager : MonoBehaviour
                 attackedTrans = collision.gameObject.transform;
                 // The direction is flattened to the XZ plane so that facing and recoil stay
                 // horizontal.
-                Vector3 carPos = new Vector3(attackedTrans.position.x - transform.position.x, 0, attackedTrans.position.z - transform.position.z);
-                Vector3 dir = carPos.normalized;
+                Vector3 dir = new Vector3(attackedTrans.position.x - transform.position.x, 0, attackedTrans.position.z - transform.position.z).normalized;
                 transform.forward = dir;
                 // Range(int, int) excludes the upper bound, so this yields only 0 or 1, which
                 // raises IsZhen_2 or IsZhen_3.
@@ -198,9 +197,6 @@ public class PlaerManager : MonoBehaviour
                     }
                     GameObject efx = Instantiate(Hathudun, HathudunTrans.position, HathudunTrans.rotation);
                     efx.transform.SetParent(HathudunTrans);
-                    // This assignment leaves the position unchanged; only the SetParent above has
-                    // an effect.
-                    efx.transform.position = efx.transform.position;
                 }
                 else
                 {
@@ -222,7 +218,6 @@ public class PlaerManager : MonoBehaviour
                     }
                     GameObject efx = Instantiate(Hathudun, HathudunTrans.position, HathudunTrans.rotation);
                     efx.transform.SetParent(HathudunTrans);
-                    efx.transform.position = efx.transform.position;
                 }
                 else
                 {
@@ -247,7 +242,6 @@ public class PlaerManager : MonoBehaviour
                     }
                     GameObject efx = Instantiate(Hathudun, HathudunTrans.position, HathudunTrans.rotation);
                     efx.transform.SetParent(HathudunTrans);
-                    efx.transform.position = efx.transform.position;
                 }
                 else
                 {

@@ -58,7 +58,7 @@ public class Xpzidan : MonoBehaviour
                 }
                 if(Target != null)
                 {
-                    Vector3 dir = (new Vector3(Target.position.x, Target.position.y, Target.position.z) - transform.position).normalized;
+                    Vector3 dir = (Target.position - transform.position).normalized;
                     // The angle is divided by the turn rate, giving the seconds the turn
                     // needs. Slerping by dt/angle turns about rotationSpeed degrees per
                     // second.
@@ -89,7 +89,7 @@ public class Xpzidan : MonoBehaviour
             }
             if(Target != null)
             {
-                Vector3 dir = (new Vector3(Target.position.x, Target.position.y, Target.position.z) - transform.position).normalized;
+                Vector3 dir = (Target.position - transform.position).normalized;
                 float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
                 if(angle < 0.001f)
                 {
@@ -105,8 +105,7 @@ public class Xpzidan : MonoBehaviour
         // Only missiles explode on contact. Plain projectiles keep flying until lifeTime runs out.
         if(Isdaodan){
             // The burst faces the way the missile flew.
-            Quaternion a = Quaternion.LookRotation(transform.forward);
-            Destroy(Instantiate(daodanBoom, transform.position, a), 0.5f);
+            Destroy(Instantiate(daodanBoom, transform.position, Quaternion.LookRotation(transform.forward)), 0.5f);
             Destroy(gameObject);
         }
     }
