@@ -136,9 +136,9 @@ public class JijiaJiashi : MonoBehaviour
         {
             animator_body_up.SetBool(IS_HUOJIANPAO, true);
         }
-        // Reloads one shell per paoMaxCD seconds up to 2; the timer restarts only while shells are
-        // still missing and is zeroed when full so the bar shows empty.
-        if (paoCount < 2)
+        // Reloads one shell per paoMaxCD seconds up to paoMaxCount; the timer restarts only while
+        // shells are still missing and is zeroed when full so the bar shows empty.
+        if (paoCount < paoMaxCount)
         {
             if (paoCD > 0)
             {
@@ -147,7 +147,7 @@ public class JijiaJiashi : MonoBehaviour
             else if (paoCD <= 0)
             {
                 paoCount += 1;
-                if (paoCount < 2)
+                if (paoCount < paoMaxCount)
                 {
                     paoCD = paoMaxCD;
                 }
@@ -205,9 +205,8 @@ public class JijiaJiashi : MonoBehaviour
 
 
    
-        // Needs 100 charge, which is a fixed number here rather than dianjuMaxCore; firing resets
-        // the charge to 0.
-        if (dianjuCore >= 100 && Input.GetKey(KeyCode.R))
+        // Needs a full charge of dianjuMaxCore; firing resets the charge to 0.
+        if (dianjuCore >= dianjuMaxCore && Input.GetKey(KeyCode.R))
         {
             animator_body_down.SetBool(IS_DAZHAO, true);
             animator_body_up.SetBool(IS_DAZHAO, true);

@@ -171,7 +171,7 @@ public class PlaerManager : MonoBehaviour
                 }
                 else
                 {
-                    jituiSpeed = 4;
+                    jituiSpeed = jituiSpeed_2;
                     GameObject gedangEfx_1 = Instantiate(gedangEfx, collision.gameObject.transform.position, collision.gameObject.transform.rotation);
                     Destroy(gedangEfx_1, 0.3f);
                 }
