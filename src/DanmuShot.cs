@@ -20,7 +20,7 @@ public class DanmuShot : MonoBehaviour
 
     public GameObject Body;
 
-    bool n;
+    bool isNantong;
 
     float t = 0;
 
@@ -45,8 +45,8 @@ public class DanmuShot : MonoBehaviour
         //弹幕面向玩家
         transform.forward = (player.transform.position - transform.position).normalized;
 
-        // After the special shot sets n, this enemy never fires ordinary bullets again.
-        if (n == false && t > jiange)
+        // After the special shot sets isNantong, this enemy never fires ordinary bullets again.
+        if (isNantong == false && t > jiange)
         {
             DanmuSpawn();
             t = 0;
@@ -101,6 +101,6 @@ public class DanmuShot : MonoBehaviour
         GameObject nt = Instantiate(Ntdanmu, transform.position, transform.rotation);
         nt.GetComponent<Rigidbody>().velocity = nt.transform.forward * 25f;
         // Stops ordinary fire for good; see the check in Update.
-        n = true;
+        isNantong = true;
     }
 }

@@ -40,7 +40,7 @@ public class EnemyMovement : MonoBehaviour
     GameObject[] zaowu;
     Transform attackedTrans;
     bool jitui;
-    Vector3 VektorDang = Vector3.zero;
+    Vector3 attackedDir = Vector3.zero;
     float jituiSpeed = 14;
     bool amstljitui;
     float amstlJituiSpeed = 100;
@@ -79,15 +79,15 @@ public class EnemyMovement : MonoBehaviour
         zaowu = GameObject.FindGameObjectsWithTag("zaowu");
         MinDis = float.MaxValue;
         Target = player;
-        foreach (GameObject yaoji in zaowu)
+        foreach (GameObject crop in zaowu)
         {
-            float dis = Vector3.Distance(gameObject.transform.position, yaoji.transform.position);
+            float dis = Vector3.Distance(gameObject.transform.position, crop.transform.position);
             if (dis < MinDis)
             {
                 MinDis = dis;
                 if (MinDis < Vector3.Distance(gameObject.transform.position, playerTrans.position))
                 {
-                    Target = yaoji;
+                    Target = crop;
                 }
                 else
                 {
@@ -150,7 +150,7 @@ public class EnemyMovement : MonoBehaviour
             // 9.8 units.
             if (jituiSpeed > 0)
             {
-                transform.position += -VektorDang * Time.unscaledDeltaTime * jituiSpeed;
+                transform.position += -attackedDir * Time.unscaledDeltaTime * jituiSpeed;
                 jituiSpeed -= 10 * Time.unscaledDeltaTime;
             }
             else
@@ -164,7 +164,7 @@ public class EnemyMovement : MonoBehaviour
             // about 55.6 units.
             if (amstlJituiSpeed > 0)
             {
-                transform.position += -VektorDang * Time.unscaledDeltaTime * amstlJituiSpeed;
+                transform.position += -attackedDir * Time.unscaledDeltaTime * amstlJituiSpeed;
                 amstlJituiSpeed -= 90 * Time.unscaledDeltaTime;
             }
             else
@@ -258,7 +258,7 @@ public class EnemyMovement : MonoBehaviour
                     transform.forward= dir;
                     jituiSpeed = 14;
                     jitui = true;
-                    VektorDang = dir;
+                    attackedDir = dir;
                 }
                 
             }
@@ -273,7 +273,7 @@ public class EnemyMovement : MonoBehaviour
                 transform.forward = dir;
                 amstlJituiSpeed = 100;
                 amstljitui = true;
-                VektorDang = dir;
+                attackedDir = dir;
             }
             if (collision.gameObject.tag == "daodanBoom")
             {

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class Hat : MonoBehaviour
 {
-    private Transform HatTrans;
-    private int Num;
+    private Transform playerTrans;
+    private int hatNum;
     private void Awake()
     {
         // Reads WeaponHolder.instance, so that singleton must exist before this Awake runs.
-        Num = WeaponHolder.instance.HatNum;       
-        HatTrans = GameObject.Find("Player").transform;
+        hatNum = WeaponHolder.instance.HatNum;       
+        playerTrans = GameObject.Find("Player").transform;
     }
     void Start()
     {
@@ -17,7 +17,7 @@ public class Hat : MonoBehaviour
 
     void Update()
     {
-        this.transform.position = HatTrans.position;
+        this.transform.position = playerTrans.position;
     }
 
 }

@@ -28,7 +28,7 @@ public class JijiaAni : MonoBehaviour
     public GameObject dazhaoVfx;
     public GameObject dazhaoOpenVfx;
     public Transform dazhaoOpenVfxTrans;
-    CinemachineImpulseSource MyInpulse;
+    CinemachineImpulseSource MyImpulse;
 
 
     public GameObject Fire;
@@ -68,9 +68,9 @@ public class JijiaAni : MonoBehaviour
     }
     public void ShenSuo()
     {
-        GameObject vfx_24 = Instantiate(shensuo, shensuoTrans.position, shensuoTrans.rotation);
-        vfx_24.transform.SetParent(shensuoTrans);
-        Destroy(vfx_24, 0.4f);
+        GameObject shensuoVfx = Instantiate(shensuo, shensuoTrans.position, shensuoTrans.rotation);
+        shensuoVfx.transform.SetParent(shensuoTrans);
+        Destroy(shensuoVfx, 0.4f);
     }
     public void SetDaodanFalse()
     {
@@ -80,9 +80,9 @@ public class JijiaAni : MonoBehaviour
     public void Shot()
     {
         Destroy(Instantiate(fire_vfx, zidanTrans.position, zidanTrans.rotation), 1.0f);
-        GameObject j = Instantiate(jijiaZidan, zidanTrans.position, zidanTrans.rotation);
+        GameObject zi = Instantiate(jijiaZidan, zidanTrans.position, zidanTrans.rotation);
         // Launch speed grows with distance to the aim point: Speed 4 at 5 units away gives 20.
-        j.GetComponent<Rigidbody>().velocity = j.transform.forward * Speed * (miaozhunPos - zidanPos).magnitude;
+        zi.GetComponent<Rigidbody>().velocity = zi.transform.forward * Speed * (miaozhunPos - zidanPos).magnitude;
         // Uses up one shell and restarts the reload timer at its full length.
         jijiaJiashi.paoCount -= 1;
         jijiaJiashi.paoCD = jijiaJiashi.paoMaxCD;
@@ -102,10 +102,10 @@ public class JijiaAni : MonoBehaviour
     }
     public void DazhaoVfx()
     {
-        Vector3 vfx_29_position = new Vector3(transform.position.x, 0.04f, transform.position.z);
+        Vector3 dazhaoVfxPos = new Vector3(transform.position.x, 0.04f, transform.position.z);
         // Euler(0, 1, 0) is a yaw of 1 degree, not a direction vector.
-        Quaternion vfx_29_rotation = Quaternion.Euler(new Vector3(0, 1, 0));
-        Destroy(Instantiate(dazhaoVfx, vfx_29_position, vfx_29_rotation), 2.9f);
+        Quaternion dazhaoVfxRot = Quaternion.Euler(new Vector3(0, 1, 0));
+        Destroy(Instantiate(dazhaoVfx, dazhaoVfxPos, dazhaoVfxRot), 2.9f);
     }
 
     public void DazhaoOpenVfx()

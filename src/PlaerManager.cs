@@ -30,7 +30,7 @@ public class PlaerManager : MonoBehaviour
     public TimeManager timeManager;
 
     private bool gedang;
-    private Vector3 VektorDang = Vector3.zero;
+    private Vector3 attackedDir = Vector3.zero;
     public GameObject gedangEfx;
     public GameObject emoZidan;
     public GameObject Heart;
@@ -115,7 +115,7 @@ public class PlaerManager : MonoBehaviour
             {
                 // Unscaled time keeps the recoil moving even while TimeManager slows or pauses
                 // time.
-                transform.position += -VektorDang * Time.unscaledDeltaTime * jituiSpeed;
+                transform.position += -attackedDir * Time.unscaledDeltaTime * jituiSpeed;
                 jituiSpeed -= 6*Time.unscaledDeltaTime;
             }
             else
@@ -155,7 +155,7 @@ public class PlaerManager : MonoBehaviour
                 RandomNum = UnityEngine.Random.Range(0, 2);
                 Debug.Log(RandomNum);
                 gedang = true;
-                VektorDang = dir;
+                attackedDir = dir;
                 GetComponent<AudioSource>().Play();
                 if (collision.gameObject.tag == "emozidan" || collision.gameObject.tag == "danmu")
                 {
@@ -270,9 +270,9 @@ public class PlaerManager : MonoBehaviour
     /// <summary>
     /// Health is not clamped here and can go below zero.
     /// </summary>
-    public void TakeDamage(float amout)
+    public void TakeDamage(float amount)
     {
-        playerHealth -= amout;
+        playerHealth -= amount;
     }
 
     public void BarFiller()

@@ -11,7 +11,7 @@ public class Xiangpu : MonoBehaviour
 
     private float t;
     public int Hp = 10;
-    private float minDes = float.MaxValue;
+    private float minDis = float.MaxValue;
 
     private bool isattack;
 
@@ -20,7 +20,7 @@ public class Xiangpu : MonoBehaviour
     public Animator animator;
 
     private Transform Target;
-    private GameObject[] enemy;
+    private GameObject[] enemies;
 
     private void Awake() {
         isattack = false;
@@ -32,14 +32,14 @@ public class Xiangpu : MonoBehaviour
     {
         animator.SetBool(ATTACK, isattack);
         t += Time.deltaTime;
-        minDes = float.MaxValue;
-        enemy = GameObject.FindGameObjectsWithTag("jiangshi");
-        foreach(var item in enemy)
+        minDis = float.MaxValue;
+        enemies = GameObject.FindGameObjectsWithTag("jiangshi");
+        foreach(var item in enemies)
         {
                 float dis = Vector3.Distance(gameObject.transform.position, item.transform.position);
-                if(dis < minDes)
+                if(dis < minDis)
                 {
-                    minDes = dis;
+                    minDis = dis;
 
                     Target = item.transform;
                     gameObject.transform.LookAt(item.transform);

@@ -6,10 +6,10 @@ using UnityEngine;
 public class Xpzidan : MonoBehaviour
 {
     private float t;
-    private float minDes = float.MaxValue;
+    private float minDis = float.MaxValue;
     public float rotationSpeed = 120;
     private Transform Target;
-    private GameObject[] enemy;
+    private GameObject[] enemies;
     public float speed = 10;
     public int Dam = 3;
     public bool Isdaodan;
@@ -33,8 +33,8 @@ public class Xpzidan : MonoBehaviour
         }
 
         float dt = Time.deltaTime;
-        minDes = float.MaxValue;
-        enemy = GameObject.FindGameObjectsWithTag("jiangshi");
+        minDis = float.MaxValue;
+        enemies = GameObject.FindGameObjectsWithTag("jiangshi");
         if(Isdaodan)
         {
             // A missile accelerates first and only starts steering once it reaches MaxSpeed. With
@@ -44,14 +44,14 @@ public class Xpzidan : MonoBehaviour
             else
             {
                 //转弯
-                foreach (var item in enemy)
+                foreach (var item in enemies)
                 {
                     if(item != null)
                     {
                         float dis = Vector3.Distance(gameObject.transform.position, item.transform.position);
-                        if(dis < minDes)
+                        if(dis < minDis)
                         {
-                            minDes = dis;
+                            minDis = dis;
                             Target = item.transform;
                         }
                     }
@@ -75,14 +75,14 @@ public class Xpzidan : MonoBehaviour
             }
         }
         else{
-            foreach (var item in enemy)
+            foreach (var item in enemies)
             {
                 if(item != null)
                 {
                     float dis = Vector3.Distance(gameObject.transform.position, item.transform.position);
-                    if(dis < minDes)
+                    if(dis < minDis)
                     {
-                        minDes = dis;
+                        minDis = dis;
                         Target = item.transform;
                     }
                 }

@@ -91,9 +91,9 @@ public class Yumi : MonoBehaviour
         if(ismiaoZhun)
         {
             // Uses the reticle's screen depth so the mouse maps back onto the same depth.
-            Vector3 dir = Camera.main.WorldToScreenPoint(miaoZhun.transform.position); 
+            Vector3 screenPos = Camera.main.WorldToScreenPoint(miaoZhun.transform.position); 
             // 计算当前鼠标屏幕坐标的三参数向量
-            Vector3 curMousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dir.z);
+            Vector3 curMousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPos.z);
             // 将鼠标屏幕坐标转换为世界坐标
             Vector3 newPos = Camera.main.ScreenToWorldPoint(curMousePos);
             // Keeps the reticle just above the ground at a fixed height of 0.09.

@@ -4,11 +4,11 @@ using UnityEngine;
 public class YumiZidan : MonoBehaviour
 {
     public GameObject YumiBoom;
-    private CinemachineImpulseSource MyInpulse;
+    private CinemachineImpulseSource MyImpulse;
     // Start is called before the first frame update
     void Start()
     {
-        MyInpulse = GetComponent<CinemachineImpulseSource>();
+        MyImpulse = GetComponent<CinemachineImpulseSource>();
     }
 
     // Update is called once per frame
@@ -22,7 +22,7 @@ public class YumiZidan : MonoBehaviour
         // Hitting anything except the player shakes the camera and leaves a spark for 0.3 s.
         if(collision.gameObject.tag != "Player")
         {
-            MyInpulse.GenerateImpulse();
+            MyImpulse.GenerateImpulse();
             GameObject spark = Instantiate(YumiBoom, transform.position, transform.rotation);
             Destroy(gameObject);
             Destroy(spark, 0.3f);

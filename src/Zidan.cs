@@ -10,7 +10,7 @@ public class Zidan : MonoBehaviour
     public static Zidan instance;
     public float desTime;
     private float t;
-    private CinemachineImpulseSource MyInpulse;
+    private CinemachineImpulseSource MyImpulse;
     public GameObject boom;
     private Transform boomTrans;
     public int Dam;
@@ -26,7 +26,7 @@ public class Zidan : MonoBehaviour
     void Start()
     {
         t = 0;
-        MyInpulse = GetComponent<CinemachineImpulseSource>();
+        MyImpulse = GetComponent<CinemachineImpulseSource>();
         boomTrans = gameObject.transform;
     }
     public void SetDesTime(float des){
@@ -58,7 +58,7 @@ public class Zidan : MonoBehaviour
         {
             
             GameObject gameobjectBoom = Instantiate(boom, boomTrans.position, boomTrans.rotation);
-            MyInpulse.GenerateImpulse();
+            MyImpulse.GenerateImpulse();
             Destroy(gameobjectBoom, 0.1f);
 
             t = 0;
@@ -83,17 +83,17 @@ public class Zidan : MonoBehaviour
                 if(collision.gameObject.tag =="zidan" || collision.gameObject.tag == "emozidan" || collision.gameObject.tag == "xpzidan" || collision.gameObject.tag == "wandou")
                     Destroy(collision.gameObject);
                 Destroy(gameObject);
-                // Destroy is deferred to the end of the frame, so boomTrans and MyInpulse can
+                // Destroy is deferred to the end of the frame, so boomTrans and MyImpulse can
                 // still be used here.
                 GameObject gameobjectBoom = Instantiate(boom, boomTrans.position, boomTrans.rotation);
-                MyInpulse.GenerateImpulse();
+                MyImpulse.GenerateImpulse();
                 Destroy(gameobjectBoom, 0.1f);
             }
         }
         if(gameObject.tag == "rpg" && collision.gameObject.tag != "Player"){
             Destroy(gameObject);
             GameObject gameobjectBoom = Instantiate(boom, boomTrans.position, boomTrans.rotation);
-                MyInpulse.GenerateImpulse();
+                MyImpulse.GenerateImpulse();
                 Destroy(gameobjectBoom, 0.05f);
         }
         if(isFlame && collision.gameObject.tag != "Player"){
