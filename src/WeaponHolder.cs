@@ -53,7 +53,6 @@ public class WeaponHolder : MonoBehaviour
     }
 
     // Update is called once per frame
-    [System.Obsolete]
     void Update()
     {
         t += Time.deltaTime;
