@@ -63,7 +63,7 @@ public class Gun : MonoBehaviour
                         }
                         //改变子弹阻力、质量和方向
                         zi.GetComponent<Zidan>().setDragRatio(dragRatio);
-                        zi.gameObject.GetComponent<Rigidbody>().mass = jitui;
+                        zi.GetComponent<Rigidbody>().mass = jitui;
                         zi.GetComponent<Zidan>().setDam(Dam);
                         // Spread is a random yaw within plus or minus pianyi degrees around the
                         // gun's up axis.
@@ -156,7 +156,7 @@ public class Gun : MonoBehaviour
                             {
                                 //改变阻力质量和方向
                                 zi.GetComponent<Zidan>().setDragRatio(dragRatio);
-                                zi.gameObject.GetComponent<Rigidbody>().mass = jitui;
+                                zi.GetComponent<Rigidbody>().mass = jitui;
                                 zi.GetComponent<Zidan>().setDam(Dam);
                                 zi.transform.Rotate(this.transform.up, UnityEngine.Random.Range(-pianyi, pianyi));
                                 zi.GetComponent<Rigidbody>().velocity = zi.transform.forward * speed * (UnityEngine.Random.value + 1);
