@@ -6,20 +6,20 @@ using UnityEngine;
 // Plays the example's scene with its input language and finds what a player would see.
 static class Play
 {
-    public static string P(string line) => Game.Play(line);
+    public static string Run(string line) => Game.Play(line);
 
     // Loads the scene and plays its first frame, in which its objects wake.
     public static void Load(int scene)
     {
         Game.Load(scene);
-        P("");
+        Run("");
     }
 
-    public static GameObject F(string name) => GameObject.Find(name);
+    public static GameObject Find(string name) => GameObject.Find(name);
 
     public static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
 
-    public static GameObject Player => F("Player");
+    public static GameObject Player => Find("Player");
 
     public static PlaerManager Manager => Player.GetComponent<PlaerManager>();
 
@@ -29,7 +29,7 @@ static class Play
 
     public static EnemyMovement Enemy(string name, Vector3 at)
     {
-        var enemy = F(name);
+        var enemy = Find(name);
         enemy.transform.position = at;
         return enemy.GetComponent<EnemyMovement>();
     }

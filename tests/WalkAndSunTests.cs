@@ -9,21 +9,21 @@ public class WalkAndSunTests
     {
         Load(0);
         var players = Player.GetComponent<Players>();
-        P("W *60");
+        Run("W *60");
         Assert.Equal(new Vector3(0, 0, 7), Player.transform.position);
         Assert.Equal(Vector3.forward, Player.transform.forward);
-        P("D *60");
+        Run("D *60");
         Assert.Equal(new Vector3(7, 0, 7), Player.transform.position);
         Assert.Equal(Vector3.right, Player.transform.forward);
-        P("A");
+        Run("A");
         Vector3 facing = Player.transform.forward;
         Assert.Equal(0f, facing.y, 3);
         players.rotateSpeed = 0;
-        P("S *30");
+        Run("S *30");
         Assert.Equal(new Vector3(7 - 7f / 60, 0, 3.5f), Player.transform.position);
         Assert.Equal(facing, Player.transform.forward);
         players.canMove = false;
-        P("A *30");
+        Run("A *30");
         Assert.Equal(new Vector3(7 - 7f / 60, 0, 3.5f), Player.transform.position);
         Assert.Equal(0, Engine.Exceptions);
     }
@@ -32,27 +32,27 @@ public class WalkAndSunTests
     public void SunFallsIsCollectedOrRemovedAndExpires()
     {
         Load(0);
-        P("*30");
-        GameObject first = F("Sun");
+        Run("*30");
+        GameObject first = Find("Sun");
         Assert.InRange(first.transform.position.y, 0.8f, 1f);
         Enemy("jiangshi_0", first.transform.position + new Vector3(-0.5f, 0, 0));
-        P("");
+        Run("");
         Assert.True(first == null);
         Enemy("jiangshi_0", new Vector3(20, 0, 40));
-        GameObject second = F("Sun");
+        GameObject second = Find("Sun");
         Put(Manager.emoZidan, second.transform.position + new Vector3(-0.2f, 0, 0));
-        P("");
+        Run("");
         Assert.True(second == null);
         Assert.Equal(0, SunManager.Instance.SunNum);
 
-        GameObject third = F("Sun");
-        P("W *20");
+        GameObject third = Find("Sun");
+        Run("W *20");
         Assert.Equal("50", UIManager.Instance.SunNumText.text);
-        P("*10");
+        Run("*10");
         Assert.True(third.transform.position.y > 5);
 
-        P("*480");
-        Assert.Null(F("Sun"));
+        Run("*480");
+        Assert.Null(Find("Sun"));
         Assert.Equal(0, Engine.Exceptions);
     }
 }
