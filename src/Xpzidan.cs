@@ -35,46 +35,14 @@ public class Xpzidan : MonoBehaviour
         float dt = Time.deltaTime;
         minDis = float.MaxValue;
         enemies = GameObject.FindGameObjectsWithTag("jiangshi");
-        if(Isdaodan)
-        {
-            // A missile accelerates first and only starts steering once it reaches MaxSpeed. With
-            // 10→20 at 10 per second, that takes 1 s, well within the default lifeTime of 5.
-            if(speed < MaxSpeed)
+        // A missile accelerates first and only starts steering once it reaches MaxSpeed. With
+        // 10→20 at 10 per second, that takes 1 s, well within the default lifeTime of 5. Other
+        // projectiles steer from the start.
+        if(Isdaodan && speed < MaxSpeed)
             speed += Time.deltaTime * Accelerated;
-            else
-            {
-                //转弯
-                foreach (var item in enemies)
-                {
-                    if(item != null)
-                    {
-                        float dis = Vector3.Distance(gameObject.transform.position, item.transform.position);
-                        if(dis < minDis)
-                        {
-                            minDis = dis;
-                            Target = item.transform;
-                        }
-                    }
-                }
-                if(Target != null)
-                {
-                    Vector3 dir = (Target.position - transform.position).normalized;
-                    // The angle is divided by the turn rate, giving the seconds the turn
-                    // needs. Slerping by dt/angle turns about rotationSpeed degrees per
-                    // second.
-                    float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
-                    // Snaps straight onto the direction when almost aligned, avoiding
-                    // division by near zero.
-                    if(angle < 0.001f)
-                    {
-                        transform.forward = dir;
-                    }
-                    else
-                        transform.forward = Vector3.Slerp(transform.forward, dir, dt/angle).normalized;
-                }
-            }
-        }
-        else{
+        else
+        {
+            //转弯
             foreach (var item in enemies)
             {
                 if(item != null)
@@ -90,7 +58,12 @@ public class Xpzidan : MonoBehaviour
             if(Target != null)
             {
                 Vector3 dir = (Target.position - transform.position).normalized;
+                // The angle is divided by the turn rate, giving the seconds the turn
+                // needs. Slerping by dt/angle turns about rotationSpeed degrees per
+                // second.
                 float angle = Vector3.Angle(transform.forward, dir) / rotationSpeed;
+                // Snaps straight onto the direction when almost aligned, avoiding
+                // division by near zero.
                 if(angle < 0.001f)
                 {
                     transform.forward = dir;
